@@ -1,5 +1,3 @@
-using EcoLimite.Ambiente;
-
 using Xamarin.Forms;
 
 namespace EcoLimite;

@@ -1,5 +1,4 @@
 #pragma warning disable CS0105
-using EcoLimite.Ambiente;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 #pragma warning restore CS0105
@@ -8,7 +7,7 @@ namespace EcoLimite {
     [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("C:\\Dev\\App\\EcoLimiteApp\\SharedProject1\\App.xaml")]
     public partial class App : global::Xamarin.Forms.Application {
         
-        private void __InitComponentRuntime() {
+        private void InitializeComponent() {
             global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(global::EcoLimite.App));
         }
     }

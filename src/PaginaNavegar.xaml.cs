@@ -8,8 +8,8 @@ namespace EcoLimite;
 public class PaginaNavegar : ContentPage
 {
     /// <summary>
-    /// Only the Uri property is set here, and the shown code never copies it into Source, so no
-    /// page loads unless something else reads Uri.
+    /// Only the Uri property is set here; HybridWebView copies it into Source, which loads the
+    /// page.
     /// </summary>
     private HybridWebView browser = new HybridWebView();
 

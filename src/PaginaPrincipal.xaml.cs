@@ -25,8 +25,8 @@ public class PaginaPrincipal : ContentPage
         NavigationPage.SetHasNavigationBar(this, false);
 
         this.browser.BackgroundColor = Color.Black;
-        // Only Navigated is subscribed; Browser_Navigating runs only when Navegar calls it
-        // directly, so links leaving the site are not intercepted here.
+        // Browser_Navigating keeps site addresses in the app and hands the others to the system.
+        this.browser.Navigating += Browser_Navigating;
         this.browser.Navigated += Browser_Navigated;
         this.browser.VerticalOptions = LayoutOptions.FillAndExpand;
         this.browser.HorizontalOptions = LayoutOptions.FillAndExpand;
@@ -210,8 +210,8 @@ public class PaginaPrincipal : ContentPage
 
     private void Browser_Navigated(object sender, WebNavigatedEventArgs e)
     {
-        // Any result other than Success shows the notice, and url keeps the last good address so a
-        // retry reloads it.
+        // Any result other than Success shows the notice; url then holds the address that failed,
+        // so a retry reloads it.
         if (e.Result != WebNavigationResult.Success)
         {
             CriarAviso();
@@ -274,8 +274,8 @@ public class PaginaPrincipal : ContentPage
         try
         {
             this.browser.Source = this.url;
-            // Runs the same filter by hand for the initial URL, since the Navigating event is not
-            // subscribed.
+            // Runs the same filter by hand for the initial URL, which is set before the web view
+            // has a renderer to raise Navigating.
             Browser_Navigating(browser, new WebNavigatingEventArgs(WebNavigationEvent.NewPage, browser.Source, this.url));
         }
         catch (Exception)

@@ -9,7 +9,8 @@ public class HybridWebView : WebView
     /// <summary>
     /// Defaults to null, which this class does not check.
     /// </summary>
-    public static readonly BindableProperty UriProperty = BindableProperty.Create(propertyName: "Uri", returnType: typeof(string), declaringType: typeof(HybridWebView), defaultValue: default(string));
+    public static readonly BindableProperty UriProperty = BindableProperty.Create(propertyName: "Uri", returnType: typeof(string), declaringType: typeof(HybridWebView), defaultValue: default(string),
+        propertyChanged: (bindable, oldValue, newValue) => ((HybridWebView)bindable).Source = (string)newValue);
 
     public string Uri
     {

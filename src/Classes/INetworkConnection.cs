@@ -1,0 +1,7 @@
+namespace EcoLimite.Classes;
+
+public interface INetworkConnection
+{
+    bool IsConnected { get; }
+    bool ConexaoWifi { get; }
+}

@@ -1,0 +1,6 @@
+namespace EcoLimite.Classes;
+
+public interface IUtil
+{
+    void OnBackButtonPressed();
+}
