@@ -1,6 +1,7 @@
 // Stand-in for the phone around the app: it launches the activity marked MainLauncher as Android
 // does, works the network switch, the back key, links and taps, and shows the screen as text.
 using System;
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -30,7 +31,7 @@ namespace Stubs
             ExitCode = null;
             SetNetwork(online);
             var type = app.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
-            Activity = (Activity)System.Activator.CreateInstance(type);
+            Activity = (Activity)Activator.CreateInstance(type);
             Activity.Create(null);
         }
 
