@@ -1,7 +1,6 @@
 // Stand-in for the phone around the app: it launches the activity marked MainLauncher as Android
 // does, works the network switch, the back key, links and taps, and shows the screen as text.
 using System;
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
