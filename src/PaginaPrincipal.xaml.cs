@@ -123,7 +123,7 @@ public class PaginaPrincipal : ContentPage
             }
 
         }
-        else if(urlsPrincipais.Contains(url))
+        else if(urlsPrincipais.Contains(url.TrimEnd('/')))
         {
             DependencyService.Get<IUtil>().OnBackButtonPressed();
         }
