@@ -236,7 +236,6 @@ public class PaginaPrincipal : ContentPage
             {
                 // Addresses outside the site are cancelled and handed to the system launcher.
                 e.Cancel = true;
-                e.Cancel = true;
                 if (!string.IsNullOrWhiteSpace(e.Url))
                 {
                     if (e.Url.Equals("about:blank"))
